@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ProductUIInfo 
+{
+    public string itemName;
+    public Sprite iconSprite;
+}
