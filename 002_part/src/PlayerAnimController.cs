@@ -63,6 +63,12 @@ public partial class PlayerAnimController : NetworkBehaviour
             _animator.SetBool(_walkParamHash, true);
     }
 
+    [ServerRpc]
+    private void UpdatePlayerStateServerRpc(PlayerState playerState)
+    {
+        _playerState.Value = playerState;
+    }
+
     private T GetRequiredComponent<T>() where T : Object
     {
         T component = null;

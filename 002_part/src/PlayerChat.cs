@@ -131,6 +131,7 @@ public class PlayerChat : NetworkBehaviour
 
         // Before the text channel is joined the id is null.
         _vivoxVoiceManager.SendTextMessage(message, _textChannelId, null, null);
+        ChatServerManager.Instance.OnSendChatEvent.Invoke(message);
     }
 
     public void SendForumMessage(string message)

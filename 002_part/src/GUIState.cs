@@ -1,0 +1,8 @@
+public enum GUIState
+{
+    SignInMenu,
+    SignUpMenu,
+    SettingUI,
+    SpectateUI,
+    TouchControls
+}

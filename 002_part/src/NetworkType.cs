@@ -1,0 +1,5 @@
+public enum NetworkType
+{
+    Client,
+    Server
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PlayerControls : MonoBehaviour
+{
+    public float LookSensitivity { get; set; } = 1f;
+}

@@ -1,0 +1,5 @@
+public enum SubUIViewType
+{
+    ProductList,
+    ProductDetails
+}
