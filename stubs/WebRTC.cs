@@ -124,7 +124,7 @@ namespace Unity.WebRTC
         public RTCSetSessionDescriptionAsyncOperation SetLocalDescription(ref RTCSessionDescription desc)
         {
             LocalDescription = desc;
-            OnIceCandidate?.Invoke(new RTCIceCandidate($"candidate:1 1 udp 2122260223 127.0.0.1 {50000 + GetHashCode() % 10000} typ host"));
+            OnIceCandidate?.Invoke(new RTCIceCandidate($"candidate:1 1 udp 2122260223 127.0.0.1 {50000 + (GetHashCode() & 0x1FFF)} typ host"));
             return new RTCSetSessionDescriptionAsyncOperation();
         }
 
