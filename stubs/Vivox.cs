@@ -98,10 +98,14 @@ namespace VivoxUnity
 
         public string Name { get; }
         public LoginState State { get; private set; }
-        public AudioDevices AudioInputDevices { get; } = new AudioDevices();
+        public AudioDevices AudioInputDevices { get; }
         public IReadOnlyList<IChannelSession> ChannelSessions => _sessions;
 
-        public LoginSession(string name) => Name = name;
+        public LoginSession(string name, AudioDevices audioInputDevices = null)
+        {
+            Name = name;
+            AudioInputDevices = audioInputDevices ?? new AudioDevices();
+        }
 
         public IAsyncResult BeginLogin(AsyncCallback callback)
         {

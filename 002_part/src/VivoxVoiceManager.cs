@@ -27,7 +27,7 @@ public class VivoxVoiceManager : Singleton<VivoxVoiceManager>
 
     public LoginState LoginState => _loginSession == null ? LoginState.LoggedOut : _loginSession.State;
 
-    public AudioDevices AudioInputDevices => _loginSession.AudioInputDevices;
+    public AudioDevices AudioInputDevices { get; } = new AudioDevices();
 
     public IReadOnlyList<IChannelSession> ActiveChannels =>
         _loginSession == null ? Array.Empty<IChannelSession>() : _loginSession.ChannelSessions;
@@ -43,7 +43,7 @@ public class VivoxVoiceManager : Singleton<VivoxVoiceManager>
 
     public void Login(string displayName)
     {
-        _loginSession = new LoginSession(displayName);
+        _loginSession = new LoginSession(displayName, AudioInputDevices);
         _loginSession.BeginLogin(ar =>
         {
             _loginSession.EndLogin(ar);
