@@ -36,7 +36,6 @@ public class ScreenTests
     private Button[] b;
     private GameObject[] menus;
 
-    // Opens the settings, checks the loaded sensitivity and moves the slider.
     private void Settings()
     {
         Slider slider = null;
@@ -86,7 +85,7 @@ public class ScreenTests
         VivoxVoiceManager.Instance.Login("Ann");
         SupabaseLoginSystem.Instance.IsSignedIn = true;
         EngineHost.Frame();
-        Assert.Equal("Ann ann@mail", Text("Name") + " " + Text("Email"));
+        Assert.Equal(("Ann", "ann@mail", LoginState.LoggedIn), (Text("Name"), Text("Email"), VivoxVoiceManager.Instance.LoginState));
         Click("Logout");
         EngineHost.Frame();
         Assert.Equal(("", false, false, LoginState.LoggedOut, "LoginMenu", GUIState.SignInMenu),
