@@ -42,7 +42,7 @@ public sealed class ForumServer : IDisposable
     {
         try
         {
-            while (true) _ = Task.Run(() => Serve(_listener.AcceptTcpClient()));
+            while (true) { var client = _listener.AcceptTcpClient(); _ = Task.Run(() => Serve(client)); }
         }
         catch (SocketException) { }
         catch (ObjectDisposedException) { }
