@@ -38,15 +38,18 @@ public sealed class ForumServer : IDisposable
             });
     }
 
-    private async Task Accept()
+    private void Accept()
     {
         try
         {
-            while (true) { var client = _listener.AcceptTcpClient(); _ = Task.Run(() => Serve(client)); }
+            while (true)
+            {
+                var client = _listener.AcceptTcpClient();
+                _ = Task.Run(() => Serve(client));
+            }
         }
         catch (SocketException) { }
         catch (ObjectDisposedException) { }
-        await Task.CompletedTask;
     }
 
     private void Serve(TcpClient client)
