@@ -182,7 +182,6 @@ namespace Unity.Netcode
 
     public interface IReaderWriter
     {
-        bool IsReader { get; }
         void SerializeValue(ref FixedString32Bytes value);
     }
 
@@ -195,7 +194,6 @@ namespace Unity.Netcode
     {
         private readonly T _implementation;
         public BufferSerializer(T implementation) => _implementation = implementation;
-        public bool IsReader => _implementation.IsReader;
         public void SerializeValue(ref FixedString32Bytes value) => _implementation.SerializeValue(ref value);
     }
 

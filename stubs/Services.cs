@@ -37,4 +37,5 @@ public class SupabaseLoginSystem
     public static SupabaseLoginSystem Instance { get; } = new SupabaseLoginSystem();
     public bool IsSignedIn { get; set; }
     public void Logout() => IsSignedIn = false;
+    static SupabaseLoginSystem() => EngineHost.resets.Add(() => Instance.IsSignedIn = false);
 }

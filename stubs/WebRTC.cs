@@ -53,6 +53,7 @@ namespace Unity.WebRTC
         internal static readonly Dictionary<string, MediaStreamTrack> live = new Dictionary<string, MediaStreamTrack>();
         public string Id { get; } = "track" + ++_next;
         protected MediaStreamTrack() => live[Id] = this;
+        static MediaStreamTrack() => EngineHost.resets.Add(live.Clear);
     }
 
     public class AudioStreamTrack : MediaStreamTrack

@@ -40,7 +40,7 @@ namespace UnityEngine
         public static Object[] FindObjectsOfType(Type type)
         {
             var found = World.SceneObjects().Where(g => g.activeInHierarchy)
-                .SelectMany(g => type == typeof(GameObject) ? new Object[] { g } : g.components.Where(type.IsInstanceOfType).ToArray<Object>()).ToArray();
+                .SelectMany(g => g.components.Where(type.IsInstanceOfType)).ToArray<Object>();
             var array = Array.CreateInstance(type, found.Length);
             Array.Copy(found, array, found.Length);
             return (Object[])array;
@@ -170,7 +170,6 @@ namespace UnityEngine
         public Vector3 localPosition { get; set; }
         public Quaternion localRotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = Vector3.one;
-        public int childCount => _children.Count;
         public Transform root => _parent == null ? this : _parent.root;
         public Transform GetChild(int index) => _children[index];
 

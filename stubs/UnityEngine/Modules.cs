@@ -86,9 +86,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
-        public Transform transform => collider?.transform;
     }
 
     public static class Physics
@@ -105,7 +102,7 @@ namespace UnityEngine
                 if (c.bounds.IntersectRay(ray, out float d) && d <= best)
                 {
                     best = d;
-                    hitInfo = new RaycastHit { collider = c, distance = d, point = ray.origin + ray.direction * d };
+                    hitInfo = new RaycastHit { collider = c };
                 }
             }
             return hitInfo.collider != null;
