@@ -119,10 +119,9 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        internal GameObject _gameObject;
         internal bool awoken, started;
 
-        public GameObject gameObject { get => _gameObject; internal set => _gameObject = value; }
+        public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
