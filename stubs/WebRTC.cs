@@ -10,7 +10,7 @@ namespace Unity.WebRTC
 {
     public enum EncoderType { Software, Hardware }
     public enum NativeLoggingSeverity { LS_VERBOSE, LS_INFO, LS_WARNING, LS_ERROR, LS_NONE }
-    public enum RTCSdpType { Offer, Pranswer, Answer, Rollback }
+    public enum RTCSdpType { Offer, Answer }
 
     public static class WebRTC
     {
@@ -93,19 +93,13 @@ namespace Unity.WebRTC
         private readonly List<MediaStreamTrack> _tracks = new List<MediaStreamTrack>();
         public DelegateOnTrack OnTrack { get; set; }
         public DelegateOnIceCandidate OnIceCandidate { get; set; }
-        public RTCSessionDescription? LocalDescription { get; private set; }
         public RTCSessionDescription? RemoteDescription { get; private set; }
-        public List<RTCIceCandidate> RemoteCandidates { get; } = new List<RTCIceCandidate>();
 
         public RTCPeerConnection(ref RTCConfiguration configuration) { }
 
         public void AddTrack(MediaStreamTrack track) => _tracks.Add(track);
 
-        public bool AddIceCandidate(RTCIceCandidate candidate)
-        {
-            RemoteCandidates.Add(candidate);
-            return true;
-        }
+        public bool AddIceCandidate(RTCIceCandidate candidate) => candidate.Candidate.StartsWith("candidate:");
 
         public RTCSessionDescriptionAsyncOperation CreateOffer() => Describe(RTCSdpType.Offer);
 
@@ -124,7 +118,6 @@ namespace Unity.WebRTC
 
         public RTCSetSessionDescriptionAsyncOperation SetLocalDescription(ref RTCSessionDescription desc)
         {
-            LocalDescription = desc;
             OnIceCandidate?.Invoke(new RTCIceCandidate($"candidate:1 1 udp 2122260223 127.0.0.1 {50000 + (GetHashCode() & 0x1FFF)} typ host"));
             return new RTCSetSessionDescriptionAsyncOperation();
         }

@@ -21,20 +21,18 @@ public class ZoneRtcTests
     }
 
     [Fact]
-    public void TouchingZonesRelayARequestAndARequestToTheOwnerConnectsTheSendersAudio()
+    public void AnotherPlayersRequestPlaysTheirVoiceThroughAReceivedAudioSource()
     {
         var prefab = EngineHost.NewPrefab("Player");
         prefab.AddComponent<NetworkObject>();
         EngineHost.Set(prefab.AddComponent<PlayerChatZoneRTC>(), "_sourceAudio", prefab.AddComponent<AudioSource>());
         NetworkManager manager = null;
-        EngineHost.AddScene("S", () => manager = new GameObject("Net").AddComponent<NetworkManager>());
-        SceneManager.LoadScene("S");
+        EngineHost.AddScene("House_Interior", () => manager = new GameObject("Net").AddComponent<NetworkManager>());
+        SceneManager.LoadScene("House_Interior");
         EngineHost.Frame();
         manager.PlayerPrefab = prefab;
         manager.StartClient();
         var zone = manager.ConnectedClients[0].PlayerObject.GetComponent<PlayerChatZoneRTC>();
-        zone.enabled = false;
-        zone.enabled = true;
         var source = zone.GetComponent<AudioSource>();
         Assert.True(source.isPlaying && source.loop);
         Assert.Equal((48000, 48000), (source.clip.samples, source.clip.frequency));
@@ -43,21 +41,21 @@ public class ZoneRtcTests
         Assert.True(sphere.isTrigger && sphere.radius == 1f && body.isKinematic && !body.useGravity);
         Assert.Equal((RigidbodyConstraints)112, body.constraints);
 
-        var remote = UnityEngine.Object.Instantiate(prefab);
+        var remote = UnityEngine.Object.Instantiate(prefab).GetComponent<PlayerChatZoneRTC>();
         remote.GetComponent<NetworkObject>().SpawnWithOwnership(1);
+        Assert.False(remote.GetComponent<AudioSource>().isPlaying);
         Assert.Equal(2, WebRTC.Users);
         Assert.Contains("Sending Client RPC from: 0 to: 1", Log(EngineHost.Frame));
-        Assert.Empty(zone.GetComponentsInChildren<AudioSource>()[1..]);
+        Assert.Empty(remote.GetComponentsInChildren<AudioSource>()[1..]);
 
-        zone.ReceiveConnectMessageClientRpc(1, 0);
-        EngineHost.Frames(8);
-        var heard = zone.GetComponentsInChildren<AudioSource>()[1];
-        Assert.NotSame(zone.gameObject, heard.gameObject);
-        Assert.True(heard.isPlaying && heard.loop);
-        Assert.Same(source.clip, heard.clip);
-        Assert.Contains("ArgumentException", Log(() => { zone.ReceiveConnectMessageClientRpc(1, 0); EngineHost.Frames(8); }));
+        var fromOne = new ServerRpcParams { Receive = { SenderClientId = 1 } };
+        string Request() => Log(() => { remote.SendConnectMessageServerRpc(0, fromOne); EngineHost.Frames(8); });
+        Assert.Contains("Received chat open channel request from 1 : 0", Request());
+        var heard = remote.GetComponentsInChildren<AudioSource>()[1];
+        Assert.True(heard.isPlaying && heard.loop && heard.gameObject != remote.gameObject);
+        Assert.DoesNotContain("Exception", Request());
 
-        UnityEngine.Object.Destroy(remote);
+        UnityEngine.Object.Destroy(remote.gameObject);
         Assert.Equal(1, WebRTC.Users);
     }
 

@@ -51,7 +51,7 @@ public class PlayerChatZoneRTC : NetworkBehaviour
     /// <summary>
     /// Only the owner's microphone is captured and played through _sourceAudio.
     /// </summary>
-    private void OnEnable()
+    public override void OnNetworkSpawn()
     {
         if (!IsOwner) { return; }
         SetUpChat();
@@ -110,9 +110,8 @@ public class PlayerChatZoneRTC : NetworkBehaviour
         if (NetworkManager == null) { return; }
         if (!NetworkManager.IsListening) { return; }
         if (!IsHost && !IsClient) { return; }
-        // Runs on every client, but only the owner of this object, when it is the target,
-        // continues.
-        if (!IsOwner || toClientId != OwnerClientId) { return; }
+        // Runs on every client, but only the target client continues.
+        if (toClientId != NetworkManager.LocalClientId) { return; }
         print($"Received chat open channel request from {fromClientId} : {toClientId}");
 
         RTCPeerConnection pc1Local, pc1Remote;
@@ -129,9 +128,7 @@ public class PlayerChatZoneRTC : NetworkBehaviour
                 receiveTargetRecord.SetTrack(track);
                 receiveTargetRecord.loop = true;
                 receiveTargetRecord.Play();
-                // Add throws if an entry for fromClientId exists, e.g. after a second request from
-                // the same client.
-                _currRemoteAudioSources.Add(fromClientId, receiveTargetRecord);
+                _currRemoteAudioSources[fromClientId] = receiveTargetRecord;
                 print($"AudioSource added for: {fromClientId}");
             }
         };
