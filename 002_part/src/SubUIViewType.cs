@@ -1,5 +1,7 @@
 public enum SubUIViewType
 {
     ProductList,
-    ProductDetails
+    ProductDetails,
+    Checkout,
+    UserCart
 }
