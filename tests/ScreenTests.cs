@@ -123,7 +123,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void SpectateStopsAndStallShopBrowsesAndOpensPaymentLinks()
+    public void SpectateStopsAndStallShopBrowsesTotalsTheCartAndOpensPaymentLinks()
     {
         SpectateUIView spectate = null;
         ProductUI product = null;
@@ -144,8 +144,12 @@ public class ScreenTests
             Set(Make<SpectateUIController>("SpectateController"), "view", spectate);
             Sub(Make<StallSubView>("List"));
             Set(Sub(Make<ProductDetailsPanel>("Details"), SubUIViewType.ProductDetails), "addToCartButton", Btn("DetailsAdd"));
-            Set(Sub(Make<CheckoutUI>("Checkout")), "checkoutButton", Btn("Pay"));
-            Sub(Make<UserCartUI>("Cart"));
+            var cart = new UserCart { products = { new ProductData { price = 24.50f }, new ProductData { price = 89.99f } } };
+            Set(Sub(Make<CheckoutUI>("Checkout"), SubUIViewType.Checkout), "checkoutButton", Btn("Pay"), "userCart", cart,
+                "amountText", Make<TMP_Text>("Amount"));
+            Set(Make<CheckoutUI>("Empty"), "closeButton", Btn("EmptyX"), "checkoutButton", Btn("EmptyPay"),
+                "userCart", new UserCart(), "amountText", Make<TMP_Text>("EmptyAmount"));
+            Sub(Make<UserCartUI>("Cart"), SubUIViewType.UserCart);
             Set(Make<StallUIView>("Stall"), "subViews", subs);
             Set(product = Make<ProductUI>("Product"), "productButton", Btn("Pick"), "addToCartButton", Btn("Add"),
                 "productNameText", Make<TMP_Text>("Name"));
@@ -169,10 +173,11 @@ public class ScreenTests
         Click("DetailsAdd");
         Click("Pay");
         Assert.Equal(3, EngineHost.OpenedUrls.Count);
+        Assert.Equal(("114.49", "0.00"), (Text("Amount"), Text("EmptyAmount")));
         foreach (string close in new[] { "CheckoutX", "DetailsX", "CartX" })
         {
             Click(close);
-            Assert.Equal(close == "DetailsX" ? new[] { true, false, true, true } : new[] { false, true, false, false }, Shown());
+            Assert.Equal(close == "DetailsX" ? new[] { true, false, false, false } : new[] { false, true, false, false }, Shown());
         }
 
         GUIStateModel.SetGUIState(GUIState.SpectateUI);

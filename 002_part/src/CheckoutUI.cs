@@ -17,6 +17,7 @@ public class CheckoutUI : StallSubView
 
     private void SetupUI()
     {
+        amountText.SetText(CalculateTotalAmount().ToString("F2"));
     }
 
     private void OnCheckOutButton()
@@ -26,7 +27,7 @@ public class CheckoutUI : StallSubView
 
     private float CalculateTotalAmount()
     {
-        float total = 0.01f;
+        float total = 0f;
 
         foreach (ProductData data in userCart.products)
         {
