@@ -185,12 +185,7 @@ public class ChatTests
         GameObject remote = Object.Instantiate(_prefab);
         remote.GetComponent<NetworkObject>().SpawnWithOwnership(1);
         Login(player);
-        var log = new System.IO.StringWriter();
-        System.IO.TextWriter stdout = System.Console.Out;
-        System.Console.SetOut(log);
-        _chat.SendTextMessage("Hi");
-        System.Console.SetOut(stdout);
-        Assert.Equal("Server RPC Called\nClient RPC Called on Player(Clone)\n", log.ToString());
+        Assert.Equal("Server RPC Called\nClient RPC Called on Player(Clone)\n", ZoneRtcTests.Log(() => _chat.SendTextMessage("Hi")));
         Assert.Null(player.GetComponentInChildren<TMP_Text>().text);
 
         remote.GetComponentInChildren<PlayerUIManager>().UpdatePlayerChatTextServerRpc("Yo");

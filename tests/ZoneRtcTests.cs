@@ -10,7 +10,7 @@ public class ZoneRtcTests
 {
     public ZoneRtcTests() => EngineHost.Reset();
 
-    static string Log(Action act)
+    internal static string Log(Action act)
     {
         var (o, e) = (Console.Out, Console.Error);
         var log = new StringWriter();
