@@ -18,7 +18,8 @@ public class BootTests
         EngineHost.AddScene("Boot", () =>
         {
             gameManager = new GameObject("GameManager").AddComponent<GameManager>();
-            EngineHost.Set(gameManager, "_playerAvatarName", avatar);
+            // Read before its Awake, as another object's Awake may.
+            EngineHost.Set(GameManager.Instance, "_playerAvatarName", avatar);
             new GameObject("SceneLoader").AddComponent<SceneLoader>();
             new GameObject("Launcher").AddComponent<Launcher>();
         });
@@ -30,7 +31,7 @@ public class BootTests
     [Fact]
     public void LauncherSetsClientModeAndLoadsCharSelectBehindTheLoadingCanvas()
     {
-        BootScene("OldMan");
+        GameManager gameManager = BootScene("OldMan");
         Assert.Equal(GameManager.NetworkMode.Client, GameManager.Instance.CurrentNetworkMode);
 
         EngineHost.Frame();
@@ -38,7 +39,7 @@ public class BootTests
         Assert.Equal("Char_Select", SceneManager.GetActiveScene().name);
         Assert.Null(GameObject.Find("Loading_Canvas(Clone)"));
         Assert.Null(Object.FindObjectOfType<Launcher>());
-        Assert.NotNull(Object.FindObjectOfType<GameManager>());
+        Assert.Same(gameManager, GameManager.Instance);
     }
 
     [Theory]

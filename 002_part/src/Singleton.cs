@@ -29,11 +29,12 @@ public class Singleton<T> : MonoBehaviour where T : Component
     }
 
     /// <summary>
-    /// The first instance survives scene loads; later copies destroy their whole GameObject.
+    /// The first instance survives scene loads, also when Instance found it before this Awake; later
+    /// copies destroy their whole GameObject.
     /// </summary>
     public virtual void Awake()
     {
-        if (instance == null)
+        if (instance == null || instance == this)
         {
             instance = this as T;
             DontDestroyOnLoad(gameObject);
