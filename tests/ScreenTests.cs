@@ -143,7 +143,8 @@ public class ScreenTests
             Set(spectate, "stopSpecateButton", Btn("Stop"));
             Set(Make<SpectateUIController>("SpectateController"), "view", spectate);
             Sub(Make<StallSubView>("List"));
-            Set(Sub(Make<ProductDetailsPanel>("Details"), SubUIViewType.ProductDetails), "addToCartButton", Btn("DetailsAdd"));
+            Set(Sub(Make<ProductDetailsPanel>("Details"), SubUIViewType.ProductDetails), "addToCartButton", Btn("DetailsAdd"),
+                "titleText", Make<TMP_Text>("Title"), "detailsText", Make<TMP_Text>("About"));
             var cart = new UserCart { products = { new ProductData { price = 24.50f }, new ProductData { price = 89.99f } } };
             Set(Sub(Make<CheckoutUI>("Checkout"), SubUIViewType.Checkout), "checkoutButton", Btn("Pay"), "userCart", cart,
                 "amountText", Make<TMP_Text>("Amount"));
@@ -183,7 +184,8 @@ public class ScreenTests
         GUIStateModel.SetGUIState(GUIState.SpectateUI);
         Make<ShopPanel>("Shop").OnCloseButton();
         Assert.Equal(GUIState.TouchControls, GUIStateModel.State);
-        var lamp = new ProductData();
-        Assert.Same(lamp, new StallData { productsData = { ["lamp"] = lamp } }.GetProductData("lamp"));
+        var lamp = new ProductData { title = "Lamp", details = "Brass" };
+        ((ProductDetailsPanel)subs[1]).Init(new StallData { productsData = { new() { key = "lamp", data = lamp } } }.GetProductData("lamp"));
+        Assert.Equal(("Lamp", "Brass", true), (Text("Title"), Text("About"), subs[1].gameObject.activeSelf));
     }
 }

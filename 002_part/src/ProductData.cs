@@ -1,5 +1,7 @@
 [System.Serializable]
 public class ProductData
 {
+    public string title;
+    public string details;
     public float price;
 }

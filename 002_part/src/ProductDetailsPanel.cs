@@ -24,6 +24,7 @@ public class ProductDetailsPanel : StallSubView
     public void Init(ProductData productData)
     {
         this.productData = productData;
+        SetupDetails(productData.title, productData.details);
         gameObject.SetActive(true);
     }
 

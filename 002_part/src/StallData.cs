@@ -4,10 +4,20 @@ using System.Collections.Generic;
 [CreateAssetMenu(menuName = "ScriptableObjects/StallData")]
 public class StallData : ScriptableObject
 {
-    public Dictionary<string, ProductData> productsData = new Dictionary<string, ProductData>();
+    public List<ProductEntry> productsData = new List<ProductEntry>();
 
     public ProductData GetProductData(string productKey)
     {
-        return productsData[productKey];
+        return productsData.Find(entry => entry.key == productKey).data;
+    }
+
+    /// <summary>
+    /// The engine serializes lists of serializable classes, not dictionaries.
+    /// </summary>
+    [System.Serializable]
+    public class ProductEntry
+    {
+        public string key;
+        public ProductData data;
     }
 }
