@@ -44,7 +44,7 @@ public class ZoneRtcTests
         var remote = UnityEngine.Object.Instantiate(prefab).GetComponent<PlayerChatZoneRTC>();
         remote.GetComponent<NetworkObject>().SpawnWithOwnership(1);
         Assert.False(remote.GetComponent<AudioSource>().isPlaying);
-        Assert.Equal(2, WebRTC.Users);
+        Assert.Equal(1, WebRTC.Users);
         Assert.Contains("Sending Client RPC from: 0 to: 1", Log(EngineHost.Frame));
         Assert.Empty(remote.GetComponentsInChildren<AudioSource>()[1..]);
 
@@ -57,6 +57,8 @@ public class ZoneRtcTests
 
         UnityEngine.Object.Destroy(remote.gameObject);
         Assert.Equal(1, WebRTC.Users);
+        UnityEngine.Object.Destroy(zone.gameObject);
+        Assert.Equal(0, WebRTC.Users);
     }
 
     [Fact]
@@ -76,5 +78,6 @@ public class ZoneRtcTests
         Assert.Contains("Sending", Relay());
         manager.Shutdown();
         Assert.DoesNotContain("Sending", Relay());
+        UnityEngine.Object.Destroy(zone.gameObject);
     }
 }

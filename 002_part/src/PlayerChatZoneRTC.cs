@@ -33,19 +33,23 @@ public class PlayerChatZoneRTC : NetworkBehaviour
     };
 
     private MediaStream sourceStream;
+    private static int _webRtcUsers;
 
     /// <summary>
-    /// Every instance, owned or not, initialises WebRTC here and disposes it in OnDestroy.
+    /// The first instance, owned or not, initialises WebRTC here and the last one disposes it in
+    /// OnDestroy.
     /// </summary>
     private void Awake()
     {
         SetUp();
-        WebRTC.Initialize(EncoderType.Software, true, false, NativeLoggingSeverity.LS_INFO);
+        if (_webRtcUsers++ == 0)
+            WebRTC.Initialize(EncoderType.Software, true, false, NativeLoggingSeverity.LS_INFO);
     }
 
     private void OnDestroy()
     {
-        WebRTC.Dispose();
+        if (--_webRtcUsers == 0)
+            WebRTC.Dispose();
     }
 
     /// <summary>
