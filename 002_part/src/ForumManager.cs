@@ -84,7 +84,16 @@ public class ForumManager : MonoBehaviour
         if (string.IsNullOrWhiteSpace(messagesJson))
             return null;
 
-        Messages messages = JsonUtility.FromJson<Messages>(messagesJson);
+        Messages messages;
+        try
+        {
+            messages = JsonUtility.FromJson<Messages>(messagesJson);
+        }
+        catch (Exception)
+        {
+            return null;
+        }
+
         if (messages.messages == null || messages.messages.Length == 0)
             return null;
 
@@ -174,7 +183,7 @@ public class ForumManager : MonoBehaviour
         form.AddField("name", GameManager.Instance.PlayerName);
         form.AddField("message", message);
 
-        var www = UnityWebRequest.Post(_url, form);
+        using var www = UnityWebRequest.Post(_url, form);
         yield return www.SendWebRequest();
 
         UnityWebRequest.Result result = www.result;

@@ -43,6 +43,7 @@ public class SettingsUIView : UIPanelBase
     public override void OnCancelButton()
     {
         base.OnCancelButton();
+        Init();
     }
 
     public override void OnCloseButton()
