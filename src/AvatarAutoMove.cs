@@ -7,17 +7,17 @@ public class AvatarAutoMove : MonoBehaviour
     /// </summary>
     public void Move(bool walk)
     {
-        Animator _animator = null;
+        Animator animator = null;
         Animator[] animators = GetComponentsInChildren<Animator>();
         foreach (Animator ani in animators) 
         {
             if (!ani.gameObject.Equals(gameObject)) 
             {
-                _animator = ani;
+                animator = ani;
                 break;
             }
         }
-        // Throws if no child Animator exists, since _animator is then still null.
-        _animator.SetBool("Walk", walk);
+        // Throws if no child Animator exists, since animator is then still null.
+        animator.SetBool("Walk", walk);
     }
 }

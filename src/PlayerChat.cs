@@ -103,9 +103,9 @@ public class PlayerChat : NetworkBehaviour
     /// Run as a coroutine; it waits for Unity Services to finish initializing before logging in,
     /// since Vivox needs them.
     /// </summary>
-    public IEnumerator Login(GameObject _playerGameObject)
+    public IEnumerator Login(GameObject playerGameObject)
     {
-        _playerGO = _playerGameObject;
+        _playerGO = playerGameObject;
 
         // Login can run before Start, so the manager and its event handlers are wired up here
         // first.

@@ -16,7 +16,7 @@ public class PlayerChatZoneRTC : NetworkBehaviour
     /// <summary>
     /// Trigger radius in world units, written to the SphereCollider in Awake.
     /// </summary>
-    private readonly float _interactRradius = 1f;
+    private readonly float _zoneRadius = 1f;
     private Dictionary<ulong, RTCPeerConnection> _currLocalConnections = new Dictionary<ulong, RTCPeerConnection>();
     private Dictionary<ulong, RTCPeerConnection> _currRemoteConnections = new Dictionary<ulong, RTCPeerConnection>();
     private Dictionary<ulong, AudioSource> _currRemoteAudioSources = new Dictionary<ulong, AudioSource>();
@@ -208,20 +208,20 @@ public class PlayerChatZoneRTC : NetworkBehaviour
 
     private void SetCollider() 
     {
-        SphereCollider _ownCollider = GetComponent<SphereCollider>();
-        _ownCollider.radius = _interactRradius;
-        _ownCollider.isTrigger = true;
+        SphereCollider sphereCollider = GetComponent<SphereCollider>();
+        sphereCollider.radius = _zoneRadius;
+        sphereCollider.isTrigger = true;
     }
 
     private void SetRigidbody() 
     {
-        Rigidbody _rigidbody = GetComponent<Rigidbody>();
+        Rigidbody rigidbody = GetComponent<Rigidbody>();
         // A kinematic Rigidbody without gravity lets the trigger report contacts while not
         // reacting to physics.
-        _rigidbody.isKinematic = true;
-        _rigidbody.angularDrag = 0f;
-        _rigidbody.useGravity = false;
-        _rigidbody.constraints = RigidbodyConstraints.FreezeRotationX
+        rigidbody.isKinematic = true;
+        rigidbody.angularDrag = 0f;
+        rigidbody.useGravity = false;
+        rigidbody.constraints = RigidbodyConstraints.FreezeRotationX
                                 | RigidbodyConstraints.FreezeRotationY
                                 | RigidbodyConstraints.FreezeRotationZ;
     }
