@@ -9,7 +9,7 @@ public class PersistentData
     private const string PLAYER_PASSWORD = "KTMMTHLKST";
 
 
-    private const string PLAYRE_TO_CHAT = "PlayerToContact";
+    private const string PLAYER_TO_CHAT = "PlayerToContact";
     public static NetworkType networkType;
   
     public static string PlayerNickName
@@ -32,8 +32,8 @@ public class PersistentData
 
     public static FixedString128Bytes PlayerToChat
     {
-        get { return PlayerPrefs.GetString(PLAYRE_TO_CHAT, string.Empty); }
-        set { PlayerPrefs.SetString(PLAYRE_TO_CHAT, value.ToString()); }
+        get { return PlayerPrefs.GetString(PLAYER_TO_CHAT, string.Empty); }
+        set { PlayerPrefs.SetString(PLAYER_TO_CHAT, value.ToString()); }
     }
 
     //Settings data

@@ -17,11 +17,11 @@ public class PlayerUIManager : NetworkBehaviour
 
     private void Start()
     {
-        ChatServerManager.Instance.OnRecieveTextEvent.AddListener(OnChatMessageRecieve);
+        ChatServerManager.Instance.OnRecieveTextEvent.AddListener(OnChatMessageReceive);
         ChatServerManager.Instance.OnSendChatEvent.AddListener(OnChatMessageSend);
     }
 
-    private void OnChatMessageRecieve(string sender, string message)
+    private void OnChatMessageReceive(string sender, string message)
     {
     }
 
@@ -35,7 +35,7 @@ public class PlayerUIManager : NetworkBehaviour
 
     public override void OnDestroy()
     {
-        ChatServerManager.Instance.OnRecieveTextEvent.RemoveListener(OnChatMessageRecieve);
+        ChatServerManager.Instance.OnRecieveTextEvent.RemoveListener(OnChatMessageReceive);
         ChatServerManager.Instance.OnSendChatEvent.RemoveListener(OnChatMessageSend);
     }
 

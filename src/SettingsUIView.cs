@@ -17,7 +17,7 @@ public class SettingsUIView : UIPanelBase
     {
         generalSettingsButton.onClick.AddListener(OnGeneralSettingsButton);
         accountSettingsButton.onClick.AddListener(OnAccountSettingsButton);
-        mouseSensitivitySlider.onValueChanged.AddListener(OnSensivityValueChanged);
+        mouseSensitivitySlider.onValueChanged.AddListener(OnSensitivityValueChanged);
         base.Start();
     }
 
@@ -26,7 +26,7 @@ public class SettingsUIView : UIPanelBase
         mouseSensitivitySlider.value = playerControls.LookSensitivity = PersistentData.CameraSensitivity;
     }
 
-    private void OnSensivityValueChanged(float value)
+    private void OnSensitivityValueChanged(float value)
     {
         playerControls.LookSensitivity = value;
         sensitivityValue.SetText(value.ToString("F2"));
@@ -37,7 +37,7 @@ public class SettingsUIView : UIPanelBase
         base.OnDestroy();
         generalSettingsButton.onClick.RemoveListener(OnGeneralSettingsButton);
         accountSettingsButton.onClick.RemoveListener(OnAccountSettingsButton);
-        mouseSensitivitySlider.onValueChanged.RemoveListener(OnSensivityValueChanged);
+        mouseSensitivitySlider.onValueChanged.RemoveListener(OnSensitivityValueChanged);
     }
 
     public override void OnCancelButton()
