@@ -18,7 +18,6 @@ public class AnimateScale : MonoBehaviour
         // The colour only reaches _toColor if _timeInSeconds is 1 or more, because PingPong goes
         // from 0 up to _timeInSeconds while Lerp clamps t to 0..1.
         float pingPong = Mathf.PingPong(Time.time, _timeInSeconds);
-		Color col = Color.Lerp(_fromColor, _toColor, pingPong);
-		_image.color = col;
+		_image.color = Color.Lerp(_fromColor, _toColor, pingPong);
     }
 }

@@ -58,9 +58,7 @@ public class ForumManager : MonoBehaviour
             // Request and wait for the desired page.
             yield return webRequest.SendWebRequest();
 
-            UnityWebRequest.Result result = webRequest.result;
-
-            switch (result)
+            switch (webRequest.result)
             {
                 case UnityWebRequest.Result.Success:
                     messages = BuildMessages(webRequest.downloadHandler.text);
@@ -186,8 +184,7 @@ public class ForumManager : MonoBehaviour
         using var www = UnityWebRequest.Post(_url, form);
         yield return www.SendWebRequest();
 
-        UnityWebRequest.Result result = www.result;
-        switch (result)
+        switch (www.result)
         {
             case UnityWebRequest.Result.Success:
                 break;
@@ -218,8 +215,6 @@ public class ForumManager : MonoBehaviour
         message.message = channelTextMessage.Message;
         message.created_date_time = channelTextMessage.ReceivedTime.ToString();
 
-        string builtMessage = BuildMessage(message);
-
-        OnTextMessageReceived?.Invoke(builtMessage);
+        OnTextMessageReceived?.Invoke(BuildMessage(message));
     }
 }

@@ -114,10 +114,7 @@ public class ForumUI : MonoBehaviour
         if (string.IsNullOrWhiteSpace(message))
             return;
 
-        string builtMessage = _messagesText.text;
-        builtMessage += message;
-
-        _messagesText.text = builtMessage;
+        _messagesText.text += message;
     }
 
     private void SetMessages(string messages)

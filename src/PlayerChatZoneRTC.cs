@@ -70,8 +70,7 @@ public class PlayerChatZoneRTC : NetworkBehaviour
     {
         if (!IsOwner) { return; }
         if (!IsPlayer(other.gameObject)) { return; }
-        NetworkObject networkObject;
-        if (!other.gameObject.TryGetComponent(out networkObject)) { return; }
+        if (!other.gameObject.TryGetComponent(out NetworkObject networkObject)) { return; }
         // The client id of the player whose zone was entered; the server relays the request to
         // that client.
         ulong id = GetClientId(networkObject);
@@ -118,12 +117,10 @@ public class PlayerChatZoneRTC : NetworkBehaviour
         if (toClientId != NetworkManager.LocalClientId) { return; }
         print($"Received chat open channel request from {fromClientId} : {toClientId}");
 
-        RTCPeerConnection pc1Local, pc1Remote;
-
         // Both peers of the connection live in this process; offer, answer and ICE candidates go
         // directly from one to the other with no signalling over the network.
-        pc1Local = new RTCPeerConnection(ref configuration);
-        pc1Remote = new RTCPeerConnection(ref configuration);
+        RTCPeerConnection pc1Local = new RTCPeerConnection(ref configuration);
+        RTCPeerConnection pc1Remote = new RTCPeerConnection(ref configuration);
         pc1Remote.OnTrack = (RTCTrackEvent e) =>
         {
             if (e.Track is AudioStreamTrack track)
