@@ -2,7 +2,7 @@ using Unity.Netcode;
 using Unity.Netcode.Components;
 using UnityEngine;
 
-public partial class PlayerAnimController : NetworkBehaviour
+public class PlayerAnimController : NetworkBehaviour
 {
     #region Declarations
 
@@ -71,10 +71,7 @@ public partial class PlayerAnimController : NetworkBehaviour
 
     private T GetRequiredComponent<T>() where T : Object
     {
-        T component = null;
-
-        if (component == null)
-            TryGetComponent(out component);
+        TryGetComponent(out T component);
 
         if (component == null)
             component = GetComponentInChildren<T>();
